@@ -23,9 +23,9 @@ public static class Program
 		Engine.Load(0);
 	}
 
-	static GameObject Make(string name, float x, float y, float z, bool inScene = true)
+	static GameObject Make(string name, float x = 0, float y = 0, float z = 0)
 	{
-		GameObject o = new GameObject(name, inScene);
+		GameObject o = new GameObject(name);
 		o.transform.position = new Vector3(x, y, z);
 		return o;
 	}
@@ -34,97 +34,51 @@ public static class Program
 	{
 		if(level == 0)
 		{
-			Make("Main Camera", 0, 0, 0).AddComponent<Camera>().gameObject.AddComponent<TitleScreenButtonScript>();
+			Make("Main Camera").AddComponent<TitleScreenButtonScript>().gameObject.AddComponent<Camera>();
 			return;
 		}
-		GameObject player = Make("Player", 0, 1, -8);
+		GameObject player = Make("Player", 0, 1, -8), gun = Make("Gun");
 		player.AddComponent<Camera>();
 		player.AddComponent<BoxCollider>();
 		player.AddComponent<Rigidbody>();
 		player.AddComponent<PlayerScript>();
 		player.AddComponent<LockCursorScript>();
 		player.AddComponent<LockCursorEscScript>();
-		GameObject gun = Make("Gun", 0, 0, 0);
 		gun.transform.parent = player.transform;
 		gun.transform.localEulerAngles = new Vector3(90, 0, 0);
 		ShootScript shoot = gun.AddComponent<ShootScript>();
-		shoot.zangyShot = Make("Laser", 0, 0, 0, false);
-		shoot.zangAudio = gun.AddComponent<AudioSource>();
-		shoot.shotDelay = .1f;
+		(shoot.zangyShot, shoot.zangAudio, shoot.shotDelay) = (new GameObject("Laser", false), gun.AddComponent<AudioSource>(), .1f);
 
-		GameObject floor = Make("Floor", 0, 0, 0);
+		GameObject floor = Make("Floor"), corn = new GameObject("CandyCorn", false);
 		floor.AddComponent<MeshCollider>().size = new Vector3(10, 0, 10);
-		GameObject corn = Make("CandyCorn", 0, 0, 0, false);
 		corn.AddComponent<MeshCollider>();
 		corn.AddComponent<AudioSource>();
 		corn.AddComponent<CandyCornScript>().chanceNotToCollide = .9f;
-		CandyCornArrayScript field = Make("Field", 0, 0, 0).AddComponent<CandyCornArrayScript>();
-		field.candyCorn = corn;
-		field.myFloor = floor;
-		field.arraySizeX = field.arraySizeY = 4;
-		field.distanceApart = 2;
-		field.minimumSize = .5f;
-		field.maximumSize = 1.5f;
-		field.noiseTimeSpeed = .01f;
-		field.noiseOffsetSpeed = .1f;
+		CandyCornArrayScript field = Make("Field").AddComponent<CandyCornArrayScript>();
+		(field.candyCorn, field.myFloor, field.arraySizeX, field.arraySizeY, field.distanceApart) = (corn, floor, 4, 4, 2);
+		(field.minimumSize, field.maximumSize, field.noiseTimeSpeed, field.noiseOffsetSpeed) = (.5f, 1.5f, .01f, .1f);
 
-		GameObject sweet = Make("Sweet", 0, 0, 0, false);
+		GameObject sweet = new GameObject("Sweet", false);
 		sweet.AddComponent<Rigidbody>();
 		sweet.AddComponent<MeshCollider>();
 		FountainScript fountain = Make("Fountain", 10, 1, 0).AddComponent<FountainScript>();
-		fountain.candyCorn = sweet;
-		fountain.spawnSpeed = 10;
-		fountain.forceMultiplier = 300;
-		fountain.timeToLive = 2;
+		(fountain.candyCorn, fountain.spawnSpeed, fountain.forceMultiplier, fountain.timeToLive) = (sweet, 10, 300, 2);
 
 		GameObject door = Make("Door", 0, 1, 10);
 		BoxCollider trigger = door.AddComponent<BoxCollider>();
-		trigger.isTrigger = true;
-		trigger.size = new Vector3(4, 3, 4);
+		(trigger.isTrigger, trigger.size) = (true, new Vector3(4, 3, 4));
 		DoorScript knock = door.AddComponent<DoorScript>();
-		knock.myAnimator = door.AddComponent<Animator>();
-		knock.myCollider = Make("DoorPanel", 0, 1, 12.5f).AddComponent<BoxCollider>();
+		(knock.myCollider, knock.myAnimator) = (Make("DoorPanel", 0, 1, 12.5f).AddComponent<BoxCollider>(), door.AddComponent<Animator>());
 
-		GameObject wall = Make("Wall", 0, 1, 20);
+		GameObject wall = Make("Wall", 0, 1, 20), light = Make("Light", 0, 5, 0);
 		wall.transform.localScale = new Vector3(40, 4, 1);
 		wall.AddComponent<BoxCollider>();
 		Make("Worm God", -10, 3, 0).AddComponent<BillboardScript>();
-		GameObject light = Make("Light", 0, 5, 0);
 		light.AddComponent<Light>();
 		light.AddComponent<LightScript>().noiseTimeSpeed = .01f;
-		SkyboxScript sky = Make("Sky", 0, 0, 0).AddComponent<SkyboxScript>();
-		sky.skybox = sky.gameObject;
-		sky.rotationSpeed = 2;
-		Make("Ground", 0, 0, 0).AddComponent<TextureScript>().materials = new[] { new Material("Grass"), new Material("Dirt") };
-	}
-
-	//n frames, the left button pressed in the first and held through all when press is set
-	static void Frames(int n, bool press)
-	{
-		for(int i = 0; i < n && !Application.hasQuit; ++i)
-		{
-			Input.mouseDown = press && i == 0;
-			Input.mouseHeld = press;
-			Engine.Frame();
-			Input.keyDown = null;
-		}
-		Input.mouseDown = Input.mouseHeld = false;
-	}
-
-	static string Text(object value) => value is Array items ? "[" + string.Join(", ", items.Cast<object>().Select(Text)) + "]" : "" + value;
-
-	//each object whose name starts with name, with its components' fields as the inspector shows them in debug mode
-	static void Show(string name)
-	{
-		foreach(GameObject o in Engine.scene.Where(o => o.name.StartsWith(name)))
-		{
-			Console.WriteLine(o.name + " at " + o.transform.position + " rotation " + o.transform.rotation.eulerAngles + " scale " + o.transform.localScale);
-			foreach(Component c in o.components)
-			{
-				FieldInfo[] fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				Console.WriteLine("  " + c.GetType().Name + string.Concat(fields.Where(f => f.DeclaringType.IsSubclassOf(typeof(Component))).Select(f => " " + f.Name + "=" + Text(f.GetValue(c)))));
-			}
-		}
+		SkyboxScript sky = Make("Sky").AddComponent<SkyboxScript>();
+		(sky.skybox, sky.rotationSpeed) = (sky.gameObject, 2);
+		Make("Ground").AddComponent<TextureScript>().materials = new[] { new Material("Grass"), new Material("Dirt") };
 	}
 
 	//one typed command; false once the game has quit
@@ -132,31 +86,33 @@ public static class Program
 	{
 		string[] words = line.Split(' ');
 		float Number(int i) => float.Parse(words[i]);
-		switch(words[0])
+		Transform player = Camera.main.transform;
+		if(words[0] == "show")
 		{
-			case "show":
-				Show(line.Substring(5));
-				return true;
-			case "click":
-				Input.mousePosition = new Vector3(Number(1), Number(2), 0);
-				Frames(1, true);
-				break;
-			case "hold":
-				Frames((int)Number(1), true);
-				break;
-			case "key":
-				Input.keyDown = words[1];
-				Frames(1, false);
-				break;
-			case "at":
-				Camera.main.transform.position = new Vector3(Number(1), Number(2), Number(3));
-				Camera.main.transform.localEulerAngles = new Vector3(0, Number(4), 0);
-				Frames(1, false);
-				break;
-			case "wait":
-				Frames((int)Number(1), false);
-				break;
+			//each object whose name starts with the rest, with its components' fields as the inspector shows them in debug mode
+			foreach(GameObject o in Engine.scene.Where(o => o.name.StartsWith(line.Substring(5))))
+			{
+				Console.WriteLine($"{o.name} at {o.transform.position} rotation {o.transform.rotation.eulerAngles} scale {o.transform.localScale}");
+				foreach(Component c in o.components)
+				{
+					var fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.DeclaringType.IsSubclassOf(typeof(Component)));
+					Console.WriteLine("  " + c.GetType().Name + string.Concat(fields.Select(f => $" {f.Name}={(f.GetValue(c) is Array items ? string.Join(", ", items.Cast<object>()) : f.GetValue(c))}")));
+				}
+			}
+			return true;
 		}
+		bool press = words[0] == "click" || words[0] == "hold";
+		if(words[0] == "click") Input.mousePosition = new Vector3(Number(1), Number(2), 0);
+		if(words[0] == "key") Input.keyDown = words[1];
+		if(words[0] == "at") (player.position, player.localEulerAngles) = (new Vector3(Number(1), Number(2), Number(3)), new Vector3(0, Number(4), 0));
+		for(int i = words[0] == "hold" || words[0] == "wait" ? (int)Number(1) : 1; i > 0 && !Application.hasQuit; --i)
+		{
+			//a click or hold presses the left button in its first frame and holds it through all
+			(Input.mouseHeld, Input.mouseDown) = (press, press && !Input.mouseHeld);
+			Engine.Frame();
+			Input.keyDown = null;
+		}
+		Input.mouseHeld = false;
 		Console.WriteLine($"frame {Time.frameCount}, level {Application.loadedLevel}, cursor {Cursor.lockState}, visible {Cursor.visible}, {Engine.scene.Count} objects");
 		if(Application.hasQuit) Console.WriteLine("quit");
 		return !Application.hasQuit;
