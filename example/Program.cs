@@ -1,4 +1,4 @@
-//the host's part: builds the two levels, feeds typed commands to them as input, runs frames and prints
+//the host: builds the two levels, feeds them typed commands, runs frames and prints
 using System;
 using System.Linq;
 using System.Reflection;
@@ -15,18 +15,17 @@ public static class Program
 		}
 	}
 
-	//the title, level 0, first
+	//the title first
 	public static void Start()
 	{
-		Application.hasQuit = false;
-		Engine.build = Build;
+		(Application.hasQuit, Engine.build) = (false, Build);
 		Engine.Load(0);
 	}
 
 	static GameObject Make(string name, float x = 0, float y = 0, float z = 0)
 	{
 		GameObject o = new GameObject(name);
-		o.transform.position = new Vector3(x, y, z);
+		o.transform.position = new(x, y, z);
 		return o;
 	}
 
@@ -37,20 +36,18 @@ public static class Program
 			Make("Main Camera").AddComponent<TitleScreenButtonScript>().gameObject.AddComponent<Camera>();
 			return;
 		}
-		GameObject player = Make("Player", 0, 1, -8), gun = Make("Gun");
+		GameObject player = Make("Player", 0, 1, -8), gun = Make("Gun"), floor = Make("Floor"), corn = new GameObject("CandyCorn", false), sweet = new GameObject("Sweet", false);
 		player.AddComponent<Camera>();
 		player.AddComponent<BoxCollider>();
 		player.AddComponent<Rigidbody>();
 		player.AddComponent<PlayerScript>();
 		player.AddComponent<LockCursorScript>();
 		player.AddComponent<LockCursorEscScript>();
-		gun.transform.parent = player.transform;
-		gun.transform.localEulerAngles = new Vector3(90, 0, 0);
+		(gun.transform.parent, gun.transform.localEulerAngles) = (player.transform, new Vector3(90, 0, 0));
 		ShootScript shoot = gun.AddComponent<ShootScript>();
 		(shoot.zangyShot, shoot.zangAudio, shoot.shotDelay) = (new GameObject("Laser", false), gun.AddComponent<AudioSource>(), .1f);
 
-		GameObject floor = Make("Floor"), corn = new GameObject("CandyCorn", false);
-		floor.AddComponent<MeshCollider>().size = new Vector3(10, 0, 10);
+		floor.AddComponent<MeshCollider>().size = new(10, 0, 10);
 		corn.AddComponent<MeshCollider>();
 		corn.AddComponent<AudioSource>();
 		corn.AddComponent<CandyCornScript>().chanceNotToCollide = .9f;
@@ -58,24 +55,21 @@ public static class Program
 		(field.candyCorn, field.myFloor, field.arraySizeX, field.arraySizeY, field.distanceApart) = (corn, floor, 4, 4, 2);
 		(field.minimumSize, field.maximumSize, field.noiseTimeSpeed, field.noiseOffsetSpeed) = (.5f, 1.5f, .01f, .1f);
 
-		GameObject sweet = new GameObject("Sweet", false);
 		sweet.AddComponent<Rigidbody>();
 		sweet.AddComponent<MeshCollider>();
 		FountainScript fountain = Make("Fountain", 10, 1, 0).AddComponent<FountainScript>();
 		(fountain.candyCorn, fountain.spawnSpeed, fountain.forceMultiplier, fountain.timeToLive) = (sweet, 10, 300, 2);
 
-		GameObject door = Make("Door", 0, 1, 10);
-		BoxCollider trigger = door.AddComponent<BoxCollider>();
+		DoorScript door = Make("Door", 0, 1, 10).AddComponent<DoorScript>();
+		BoxCollider trigger = door.gameObject.AddComponent<BoxCollider>();
 		(trigger.isTrigger, trigger.size) = (true, new Vector3(4, 3, 4));
-		DoorScript knock = door.AddComponent<DoorScript>();
-		(knock.myCollider, knock.myAnimator) = (Make("DoorPanel", 0, 1, 12.5f).AddComponent<BoxCollider>(), door.AddComponent<Animator>());
+		(door.myCollider, door.myAnimator) = (Make("DoorPanel", 0, 1, 12.5f).AddComponent<BoxCollider>(), door.gameObject.AddComponent<Animator>());
 
-		GameObject wall = Make("Wall", 0, 1, 20), light = Make("Light", 0, 5, 0);
-		wall.transform.localScale = new Vector3(40, 4, 1);
+		GameObject wall = Make("Wall", 0, 1, 20);
+		wall.transform.localScale = new(40, 4, 1);
 		wall.AddComponent<BoxCollider>();
 		Make("Worm God", -10, 3, 0).AddComponent<BillboardScript>();
-		light.AddComponent<Light>();
-		light.AddComponent<LightScript>().noiseTimeSpeed = .01f;
+		Make("Light", 0, 5, 0).AddComponent<Light>().gameObject.AddComponent<LightScript>().noiseTimeSpeed = .01f;
 		SkyboxScript sky = Make("Sky").AddComponent<SkyboxScript>();
 		(sky.skybox, sky.rotationSpeed) = (sky.gameObject, 2);
 		Make("Ground").AddComponent<TextureScript>().materials = new[] { new Material("Grass"), new Material("Dirt") };
@@ -89,7 +83,7 @@ public static class Program
 		Transform player = Camera.main.transform;
 		if(words[0] == "show")
 		{
-			//each object whose name starts with the rest, with its components' fields as the inspector shows them in debug mode
+			//objects so named, their components' fields as the inspector's debug mode shows them
 			foreach(GameObject o in Engine.scene.Where(o => o.name.StartsWith(line.Substring(5))))
 			{
 				Console.WriteLine($"{o.name} at {o.transform.position} rotation {o.transform.rotation.eulerAngles} scale {o.transform.localScale}");
@@ -102,12 +96,12 @@ public static class Program
 			return true;
 		}
 		bool press = words[0] == "click" || words[0] == "hold";
-		if(words[0] == "click") Input.mousePosition = new Vector3(Number(1), Number(2), 0);
+		if(words[0] == "click") Input.mousePosition = new(Number(1), Number(2), 0);
 		if(words[0] == "key") Input.keyDown = words[1];
 		if(words[0] == "at") (player.position, player.localEulerAngles) = (new Vector3(Number(1), Number(2), Number(3)), new Vector3(0, Number(4), 0));
 		for(int i = words[0] == "hold" || words[0] == "wait" ? (int)Number(1) : 1; i > 0 && !Application.hasQuit; --i)
 		{
-			//a click or hold presses the left button in its first frame and holds it through all
+			//a click or hold presses the left button in the first frame, holds it in all
 			(Input.mouseHeld, Input.mouseDown) = (press, press && !Input.mouseHeld);
 			Engine.Frame();
 			Input.keyDown = null;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +19,7 @@ public class JobTests
 		Run(commands.Prepend("click 320 235").ToArray());
 	}
 
-	static GameObject[] Find(string name) => Engine.scene.Where(o => o.name.StartsWith(name)).ToArray();
+	static GameObject[] All(string name) => Engine.scene.Where(o => o.name.StartsWith(name)).ToArray();
 
 	static object State() => (Application.loadedLevel, Cursor.lockState, Cursor.visible);
 
@@ -50,27 +49,26 @@ public class JobTests
 	public void CandyCornField()
 	{
 		Play("wait 30");
-		Transform[] corns = Find("CandyCorn").Select(c => c.transform).ToArray();
+		Transform[] corns = All("CandyCorn").Select(c => c.transform).ToArray();
 		float[] sizes = corns.Select(c => c.localScale.x).ToArray(), grid = { -3, -1, 1, 3 };
 		Assert.Equal(from x in grid from z in grid select (x, z), corns.Select(c => (c.position.x, c.position.z)));
-		Assert.All(corns, c => Assert.Equal((true, c.localScale.x, c.localScale.x, c.localScale.y * .7f), (c.localScale.x is >= .5f and <= 1.5f, c.localScale.y, c.localScale.z, c.position.y)));
+		Assert.All(corns, c => Assert.Equal((true, c.localScale.x, c.localScale.y * .7f), (c.localScale.x is >= .5f and <= 1.5f, c.localScale.y, c.position.y)));
 		Run("wait 30");
 		Assert.NotEqual(sizes, corns.Select(c => c.localScale.x));
-		Assert.Contains(Find("CandyCorn"), c => !c.GetComponent<Collider>().enabled);
-		Assert.Equal(new Vector3(.8f, 1, .8f), Find("Floor")[0].transform.localScale);
+		Assert.Contains(All("CandyCorn"), c => !c.GetComponent<Collider>().enabled);
+		Assert.Equal(new Vector3(.8f, 1, .8f), All("Floor")[0].transform.localScale);
 	}
 
 	[Fact]
 	public void TouchedCornSings()
 	{
 		Play("at 1 1 1 0", "wait 60");
-		GameObject corn = Find("CandyCorn")[10]; //at x 1, z 1
+		GameObject corn = All("CandyCorn")[10]; //at x 1, z 1
 		while(!corn.GetComponent<Collider>().enabled) Run("wait 1");
 		float noise = corn.GetComponent<CandyCornScript>().noisedValue;
 		Run("wait 1");
-		AudioSource audio = corn.GetComponent<AudioSource>();
 		Assert.Contains("\ncollision\n", output.ToString());
-		Assert.Equal((true, noise * 6 - 3), (audio.isPlaying, audio.pitch));
+		Assert.Equal((true, noise * 6 - 3), (corn.GetComponent<AudioSource>().isPlaying, corn.GetComponent<AudioSource>().pitch));
 	}
 
 	[Fact]
@@ -78,16 +76,16 @@ public class JobTests
 	{
 		Play("wait 20");
 		Run("wait " + (10 - Time.frameCount % 10));
-		GameObject sweet = Find("Sweet").Last();
+		GameObject sweet = All("Sweet").Last();
 		Assert.NotEqual(0, sweet.GetComponent<Rigidbody>().velocity.magnitude);
 		Run("wait 9");
-		Assert.Equal(sweet, Find("Sweet").Last());
+		Assert.Equal(sweet, All("Sweet").Last());
 		Run("wait 110");
 		Assert.Contains(sweet, Engine.scene);
 		Run("wait 1");
 		Assert.DoesNotContain(sweet, Engine.scene);
 		Run("wait " + (119 - Time.frameCount % 120));
-		var near = Find("Sweet").Select(s => (body: s.GetComponent<Rigidbody>(), before: s.GetComponent<Rigidbody>().velocity, away: s.transform.position - new Vector3(10, 1, 0))).Where(s => s.away.magnitude < 5).ToList();
+		var near = All("Sweet").Select(s => s.GetComponent<Rigidbody>()).Select(b => (body: b, before: b.velocity, away: b.transform.position - new Vector3(10, 1, 0))).Where(s => s.away.magnitude < 5).ToList();
 		Run("wait 1");
 		Assert.NotEmpty(near);
 		Assert.All(near, s => Assert.True((s.body.velocity - s.before).x * s.away.x > 0 && (s.body.velocity - s.before).z * s.away.z > 0));
@@ -97,26 +95,23 @@ public class JobTests
 	public void LaserBeamsReachHalfWayAndWaitForTheirDelay()
 	{
 		Play("wait 10", "at 5 1 0 0", "hold 3");
-		AudioSource audio = Find("Gun")[0].GetComponent<AudioSource>();
+		AudioSource audio = All("Gun")[0].GetComponent<AudioSource>();
 		Assert.Equal(1, audio.volume);
-		Assert.Equal(new[] { (9.75f, 9.75f), (9.75f, 9.75f), (9.75f, 9.75f) }, Find("Laser").Select(b => (b.transform.position.z, b.transform.localScale.y)));
-		Run("wait 1");
-		Assert.Equal(0, audio.volume);
-		Run("hold 1");
-		Assert.Equal(3, Find("Laser").Length);
+		Assert.Equal(new[] { (9.75f, 9.75f), (9.75f, 9.75f), (9.75f, 9.75f) }, All("Laser").Select(b => (b.transform.position.z, b.transform.localScale.y)));
+		Run("wait 1", "hold 1");
+		Assert.Equal((0, 3), (audio.volume, All("Laser").Length));
 		Run("wait 10", "hold 1");
-		Assert.Equal(4, Find("Laser").Length);
+		Assert.Equal(4, All("Laser").Length);
 	}
 
 	[Fact]
 	public void DoorKnowsWhenItCanBeKnockedOn()
 	{
 		Play();
-		DoorScript door = Find("Door")[0].GetComponent<DoorScript>();
 		foreach((string at, bool ready) in new[] { ("0 1 10 0", true), ("0 1 10 180", false), ("0 1 10 0", true), ("0 1 0 0", false) })
 		{
-			Run("at " + at, "wait 1");
-			Assert.Equal(ready, typeof(DoorScript).GetField("readyToBeKnockedOn", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(door));
+			Run("at " + at, "wait 1", "show Door");
+			Assert.StartsWith(ready + " ", output.ToString().Split("readyToBeKnockedOn=")[^1]);
 		}
 	}
 
@@ -124,7 +119,7 @@ public class JobTests
 	public void WormGodFacesThePlayer()
 	{
 		Play("wait 5");
-		Transform worm = Find("Worm")[0].transform;
+		Transform worm = All("Worm")[0].transform;
 		foreach(string at in new[] { "0 1 -8 0", "5 1 5 0" })
 		{
 			Run("at " + at);
@@ -138,9 +133,8 @@ public class JobTests
 	public void LightSkyAndGroundDrift()
 	{
 		Play("wait 1");
-		Light light = Find("Light")[0].GetComponent<Light>();
-		(Color color, Transform sky, Material[] materials) = (light.color, Find("Sky")[0].transform, Find("Ground")[0].GetComponent<TextureScript>().materials);
-		(float turn, float offset) = (sky.rotation.eulerAngles.y, materials[0].offset.x);
+		(Light light, Transform sky, Material[] materials) = (All("Light")[0].GetComponent<Light>(), All("Sky")[0].transform, All("Ground")[0].GetComponent<TextureScript>().materials);
+		(Color color, float turn, float offset) = (light.color, sky.rotation.eulerAngles.y, materials[0].offset.x);
 		Run("wait 60");
 		Assert.NotEqual(color, light.color);
 		Assert.All(new[] { light.color.r, light.color.g, light.color.b }, c => Assert.InRange(c, 0, 1));

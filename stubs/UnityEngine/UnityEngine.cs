@@ -1,4 +1,4 @@
-//a plain stand-in for the Unity engine: only what the game's scripts call, and what the host needs to drive it
+//a plain stand-in for the Unity engine: what the game's scripts call, and what the host drives it with
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,63 +7,42 @@ using System.Reflection;
 
 namespace UnityEngine;
 
-public struct Vector3
+public record struct Vector3(float x, float y, float z)
 {
-	public float x, y, z;
-	public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
-	public static Vector3 up => new Vector3(0, 1, 0);
+	public static Vector3 up => new(0, 1, 0);
 	public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 	public Vector3 normalized => this * (1 / magnitude);
-	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-	public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-	public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
+	public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
+	public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
+	public static Vector3 operator *(Vector3 a, float f) => new(a.x * f, a.y * f, a.z * f);
 	internal float[] Axes() => new[] { x, y, z };
 	public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 }
 
-public struct Vector2
-{
-	public float x, y;
-	public Vector2(float x, float y) => (this.x, this.y) = (x, y);
-}
+public record struct Vector2(float x, float y);
 
-//plain: it holds euler angles, and turns a vector about x, then about y
-public struct Quaternion
+//plain: euler angles; it turns a vector about x, then y
+public record struct Quaternion(Vector3 eulerAngles)
 {
-	public Vector3 eulerAngles;
 	public static Vector3 operator *(Quaternion q, Vector3 v)
 	{
 		float a = q.eulerAngles.x * MathF.PI / 180, b = q.eulerAngles.y * MathF.PI / 180;
 		float y = v.y * MathF.Cos(a) - v.z * MathF.Sin(a), z = v.y * MathF.Sin(a) + v.z * MathF.Cos(a);
-		return new Vector3(v.x * MathF.Cos(b) + z * MathF.Sin(b), y, z * MathF.Cos(b) - v.x * MathF.Sin(b));
+		return new(v.x * MathF.Cos(b) + z * MathF.Sin(b), y, z * MathF.Cos(b) - v.x * MathF.Sin(b));
 	}
 }
 
-public struct Color
+public record struct Color(float r, float g, float b)
 {
-	public float r, g, b;
-	public Color(float r, float g, float b) => (this.r, this.g, this.b) = (r, g, b);
-	public static Color cyan => new Color(0, 1, 1);
+	public static Color cyan => new(0, 1, 1);
 	public override string ToString() => $"RGB({r:F3}, {g:F3}, {b:F3})";
 }
 
-public struct Rect
-{
-	internal float x, y, width, height;
-	public Rect(float x, float y, float width, float height) => (this.x, this.y, this.width, this.height) = (x, y, width, height);
-}
+public record struct Rect(float x, float y, float width, float height);
 
-public struct Ray
-{
-	public Vector3 origin, direction;
-	public Ray(Vector3 origin, Vector3 direction) => (this.origin, this.direction) = (origin, direction.normalized);
-}
+public record struct Ray(Vector3 origin, Vector3 direction);
 
-public struct RaycastHit
-{
-	public Collider collider;
-	public float distance;
-}
+public record struct RaycastHit(Collider collider, float distance);
 
 public enum CursorLockMode { None, Locked }
 
@@ -72,14 +51,13 @@ public class Object
 	public string name;
 	public override string ToString() => name;
 
-	public static Object Instantiate(Object original) => Instantiate(original, ((GameObject)original).transform.position, ((GameObject)original).transform.rotation);
-
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+	//a copy of a gameobject and its components, into the scene
+	public static Object Instantiate(Object original, Vector3? position = null, Quaternion? rotation = null)
 	{
 		GameObject from = (GameObject)original, copy = new GameObject(from.name + "(Clone)");
 		copy.transform.localScale = from.transform.localScale;
-		copy.transform.position = position;
-		copy.transform.rotation = rotation;
+		copy.transform.position = position ?? from.transform.position;
+		copy.transform.rotation = rotation ?? from.transform.rotation;
 		copy.components.AddRange(from.components.Select(c => c.CopyTo(copy)));
 		return copy;
 	}
@@ -90,8 +68,8 @@ public class Object
 //a prefab is a gameobject kept out of the scene
 public class GameObject : Object
 {
-	public Transform transform = new Transform();
-	public List<Component> components = new List<Component>();
+	public Transform transform = new();
+	public List<Component> components = new();
 	internal float destroyAt = float.MaxValue;
 	public GameObject(string name, bool inScene = true)
 	{
@@ -100,27 +78,27 @@ public class GameObject : Object
 	}
 	public T AddComponent<T>() where T : Component, new()
 	{
-		T c = new T { gameObject = this, name = name };
+		T c = new T { gameObject = this };
 		components.Add(c);
 		return c;
 	}
 	public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 }
 
-//plain: a child's position is its parent's plus its own, its euler angles too
+//plain: a child's position and euler angles are its parent's plus its own
 public class Transform
 {
 	public Transform parent;
-	public Vector3 localPosition, localEulerAngles, localScale = new Vector3(1, 1, 1);
+	public Vector3 localPosition, localEulerAngles, localScale = new(1, 1, 1);
 	Vector3 Parents(bool angles) => parent == null ? default : angles ? parent.rotation.eulerAngles : parent.position;
 	public Vector3 position { get => Parents(false) + localPosition; set => localPosition = value - Parents(false); }
-	public Quaternion rotation { get => new Quaternion { eulerAngles = Parents(true) + localEulerAngles }; set => localEulerAngles = value.eulerAngles - Parents(true); }
+	public Quaternion rotation { get => new(Parents(true) + localEulerAngles); set => localEulerAngles = value.eulerAngles - Parents(true); }
 	public Vector3 forward => rotation * new Vector3(0, 0, 1);
 	public Vector3 up => rotation * Vector3.up;
 	public void LookAt(Vector3 point)
 	{
 		Vector3 d = point - position;
-		rotation = new Quaternion { eulerAngles = new Vector3(-MathF.Atan2(d.y, MathF.Sqrt(d.x * d.x + d.z * d.z)), MathF.Atan2(d.x, d.z), 0) * (180 / MathF.PI) };
+		rotation = new(new Vector3(-MathF.Atan2(d.y, MathF.Sqrt(d.x * d.x + d.z * d.z)), MathF.Atan2(d.x, d.z), 0) * (180 / MathF.PI));
 	}
 	public void Rotate(Vector3 euler) => localEulerAngles += euler;
 }
@@ -134,9 +112,9 @@ public class Component : Object
 	{
 		Component c = (Component)MemberwiseClone();
 		c.gameObject = g;
-		c.name = g.name;
 		return c;
 	}
+	public override string ToString() => gameObject.name;
 }
 
 public class Behaviour : Component
@@ -148,7 +126,7 @@ public class MonoBehaviour : Behaviour
 {
 	public static void print(object message) => Console.WriteLine(message);
 
-	//runs to its first yield now, then once a frame after update
+	//to its first yield now, then once a frame after update
 	public void StartCoroutine(string methodName)
 	{
 		IEnumerator e = (IEnumerator)Engine.Method(this, methodName).Invoke(this, null);
@@ -187,11 +165,11 @@ public class Material : Object
 	public override string ToString() => $"{name} offset ({offset.x}, {offset.y})";
 }
 
-//a plain box along the axes, centred on its object, size times its scale
+//a box along the axes, centred on its object, size times its scale
 public class Collider : Component
 {
 	public bool enabled = true, isTrigger;
-	public Vector3 size = new Vector3(1, 1, 1);
+	public Vector3 size = new(1, 1, 1);
 	internal float[] Bound(float side)
 	{
 		Vector3 s = transform.localScale;
@@ -221,53 +199,48 @@ public class Rigidbody : Component
 
 public static class Physics
 {
-	//the nearest enabled collider the ray enters; one that holds its origin is not hit
+	//the nearest collider the ray enters; one holding its origin is not hit
 	public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 	{
-		hit = new RaycastHit { distance = maxDistance };
-		float[] o = ray.origin.Axes(), d = ray.direction.Axes();
+		hit = new(null, maxDistance);
+		float[] o = ray.origin.Axes(), d = ray.direction.normalized.Axes();
 		foreach(Collider c in Engine.Colliders())
 		{
-			//where the ray is inside all three slabs of the box; along an axis it doesn't move on, that is everywhere or nowhere
+			//where the ray is inside all three slabs of the box
 			float[] lo = c.Bound(-1), hi = c.Bound(1);
 			float near = Enumerable.Range(0, 3).Max(k => MathF.Min((lo[k] - o[k]) / d[k], (hi[k] - o[k]) / d[k]));
 			float far = Enumerable.Range(0, 3).Min(k => MathF.Max((lo[k] - o[k]) / d[k], (hi[k] - o[k]) / d[k]));
-			if(near > 0 && near <= far && near <= hit.distance) hit = new RaycastHit { collider = c, distance = near };
+			if(near > 0 && near <= far && near <= hit.distance) hit = new(c, near);
 		}
 		return hit.collider != null;
 	}
 
-	//the enabled colliders whose centre is within radius of the point
 	public static Collider[] OverlapSphere(Vector3 position, float radius) => Engine.Colliders().Where(c => (c.transform.position - position).magnitude <= radius).ToArray();
 }
 
 public static class Mathf
 {
-	//2d gradient noise in 0..1: a hashed unit gradient at each lattice point, blended smoothly
-	static float Gradient(int i, int j, float x, float y)
-	{
-		uint h = (uint)i * 374761393u + (uint)j * 668265263u;
-		float a = ((h ^ (h >> 13)) * 1274126177u >> 24) * MathF.PI / 128;
-		return MathF.Cos(a) * x + MathF.Sin(a) * y;
-	}
-	static float Fade(float t) => t * t * t * (t * (t * 6 - 15) + 10);
-	static float Lerp(float a, float b, float t) => a + (b - a) * t;
+	//2d gradient noise in 0..1: a hashed gradient at each corner, blended smoothly
 	public static float PerlinNoise(float x, float y)
 	{
-		int i = (int)MathF.Floor(x), j = (int)MathF.Floor(y);
-		float fx = x - i, fy = y - j, u = Fade(fx);
-		float a = Lerp(Gradient(i, j, fx, fy), Gradient(i + 1, j, fx - 1, fy), u);
-		float b = Lerp(Gradient(i, j + 1, fx, fy - 1), Gradient(i + 1, j + 1, fx - 1, fy - 1), u);
-		return Math.Clamp(Lerp(a, b, Fade(fy)) * .7071f + .5f, 0, 1);
+		float Fade(float t) => t * t * t * (t * (t * 6 - 15) + 10);
+		float Corner(float ci, float cj)
+		{
+			float a = MathF.Sin(ci * 127.1f + cj * 311.7f) * 43758.5f;
+			return MathF.Cos(a) * (x - ci) + MathF.Sin(a) * (y - cj);
+		}
+		float i = MathF.Floor(x), j = MathF.Floor(y), u = Fade(x - i);
+		float bottom = Corner(i, j) + (Corner(i + 1, j) - Corner(i, j)) * u, top = Corner(i, j + 1) + (Corner(i + 1, j + 1) - Corner(i, j + 1)) * u;
+		return Math.Clamp((bottom + (top - bottom) * Fade(y - j)) * .7071f + .5f, 0, 1);
 	}
 }
 
 public static class Random
 {
-	static System.Random random = new System.Random();
+	static System.Random random = new();
 	public static int Range(int min, int max) => random.Next(min, max);
 	public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
-	public static Quaternion rotation => new Quaternion { eulerAngles = new Vector3(Range(0, 360f), Range(0, 360f), Range(0, 360f)) };
+	public static Quaternion rotation => new(new(Range(0, 360f), Range(0, 360f), Range(0, 360f)));
 	public static Vector3 insideUnitSphere => rotation * new Vector3(0, 0, Range(0, 1f));
 }
 
@@ -282,11 +255,11 @@ public static class Debug
 public static class Time
 {
 	public const float deltaTime = 1 / 60f;
-	public static float time;
 	public static int frameCount;
+	public static float time => frameCount * deltaTime;
 }
 
-//set by the host: the left mouse button (fire1), where it is, and the key pressed this frame
+//set by the host: the left button (fire1), and the key pressed this frame
 public static class Input
 {
 	public static bool mouseHeld, mouseDown;
@@ -330,18 +303,17 @@ public static class Application
 //the frame loop, in unity's order
 public static class Engine
 {
-	public static List<GameObject> scene = new List<GameObject>();
+	public static List<GameObject> scene = new();
 	public static Action<int> build;
 	internal static List<(MonoBehaviour script, string name, IEnumerator routine, int frame)> routines = new();
 	static HashSet<MonoBehaviour> started = new();
 	static HashSet<(Collider, Collider)> touching = new();
 
-	//empties the scene and has the host build level n
+	//an empty scene, then the host builds level n
 	public static void Load(int n)
 	{
 		scene.Clear(); routines.Clear(); started.Clear(); touching.Clear();
-		Application.loadedLevel = n;
-		Application.levelToLoad = -1;
+		(Application.loadedLevel, Application.levelToLoad) = (n, -1);
 		build(n);
 	}
 
@@ -351,7 +323,7 @@ public static class Engine
 
 	internal static List<Collider> Colliders() => All<Collider>().FindAll(c => c.enabled);
 
-	//a message to each enabled script; one that takes a parameter gets arg
+	//a message to each enabled script, with arg if it takes one
 	static void Send(IEnumerable<Component> components, string message, object arg = null)
 	{
 		foreach(MonoBehaviour s in components.OfType<MonoBehaviour>().Where(s => s.enabled).ToList())
@@ -361,7 +333,7 @@ public static class Engine
 		}
 	}
 
-	//enter, stay and exit for each pair of boxes that meet, on different objects, one with a rigidbody
+	//enter, stay and exit for boxes of two objects that meet, one with a rigidbody
 	static void Contacts()
 	{
 		List<Collider> all = Colliders();
@@ -378,7 +350,6 @@ public static class Engine
 	public static void Frame()
 	{
 		Time.frameCount++;
-		Time.time = Time.frameCount * Time.deltaTime;
 		List<MonoBehaviour> scripts = All<MonoBehaviour>();
 		Send(scripts.Where(started.Add), "Start");
 		Send(scripts, "FixedUpdate");
