@@ -97,7 +97,7 @@ public class JobTests
 		Play("wait 10", "at 5 1 0 0", "hold 3");
 		AudioSource audio = All("Gun")[0].GetComponent<AudioSource>();
 		Assert.Equal(1, audio.volume);
-		Assert.Equal(new[] { (9.75f, 9.75f), (9.75f, 9.75f), (9.75f, 9.75f) }, All("Laser").Select(b => (b.transform.position.z, b.transform.localScale.y)));
+		Assert.Equal(Enumerable.Repeat((9.75f, 9.75f), 3), All("Laser").Select(b => (b.transform.position.z, b.transform.localScale.y)));
 		Run("wait 1", "hold 1");
 		Assert.Equal((0, 3), (audio.volume, All("Laser").Length));
 		Run("wait 10", "hold 1");
