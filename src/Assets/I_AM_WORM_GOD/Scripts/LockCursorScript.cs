@@ -15,6 +15,7 @@ public class LockCursorScript : MonoBehaviour
 		if(Input.GetKeyDown("escape"))
 		{	
 			Cursor.lockState = CursorLockMode.None;
+			Cursor.visible = true;
 		}
 	}
 }
